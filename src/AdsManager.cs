@@ -65,7 +65,7 @@ public class AdsManager : SingletonForScripts<AdsManager>
 
 
     /// <summary>
-    /// Loads are staggered after Tapdaq is ready: overall banner at 2 s, rewarded video at 7 s,
+    /// Loads are staggered after Tapdaq is ready: overall banner at 2 s, rewarded and level-end videos at 7 s,
     /// category banner at 10 s.
     /// </summary>
     IEnumerator LoadCP()
@@ -76,6 +76,7 @@ public class AdsManager : SingletonForScripts<AdsManager>
 
 	    yield return new WaitForSeconds(5);
 	    RequestRewardedAd();
+	    RequestForAd();
 	    yield return new WaitForSeconds(3);
 
 	    SingeltonBase<TapdaqManager>.Instance.LoadCrossPromotion(AdTypes.CPCategory, AdSizes.Large);

@@ -1,0 +1,196 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// The Unity player's part: loads the first scene, runs the frames and turns typed commands into
+/// touches, key presses, moves and waits.
+/// </summary>
+public static class GameHost
+{
+    /// <summary>
+    /// The commands a player can type, one a line.
+    /// </summary>
+    public const string Usage = "commands: click OBJECT METHOD [ARG] | key KEY | move OBJECT X Y Z | wait SECONDS | show";
+
+    /// <summary>
+    /// Starts the game afresh: scenes and prefabs registered, the first scene loaded, one frame run.
+    /// </summary>
+    public static void Start()
+    {
+        Engine.Reset();
+        Menus.Register();
+        Scenes.Register();
+        UnityEngine.SceneManagement.SceneManager.LoadScene("Main");
+        Engine.Frame();
+    }
+
+    /// <summary>
+    /// Runs one command and then its frames (one, or as many as a wait lasts). Returns false once
+    /// the game has asked to quit.
+    /// </summary>
+    public static bool Execute(string line)
+    {
+        string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        int frames = 1;
+        switch (words.FirstOrDefault())
+        {
+            case "click" when words.Length >= 3:
+                Click(words[1], words[2], words.Length > 3 ? string.Join(" ", words.Skip(3)) : null);
+                break;
+            case "key" when words.Length == 2 && Enum.TryParse(words[1], out KeyCode key):
+                Input.PressKey(key);
+                break;
+            case "move" when words.Length == 5:
+                GameObject target = Find(words[1]);
+                if (target == null)
+                {
+                    Console.WriteLine("No active object " + words[1]);
+                    break;
+                }
+                target.transform.position = new Vector3(Number(words[2]), Number(words[3]), Number(words[4]));
+                break;
+            case "wait" when words.Length == 2:
+                frames = Math.Max(1, (int)Math.Round(Number(words[1]) / Engine.FrameTime));
+                break;
+            case "show":
+                Console.Write(Show());
+                break;
+            case null:
+                break;
+            default:
+                Console.WriteLine(Usage);
+                break;
+        }
+        for (int i = 0; i < frames && !Application.quitRequested; i++)
+        {
+            Engine.Frame();
+        }
+        return !Application.quitRequested;
+    }
+
+    static float Number(string word)
+    {
+        return float.Parse(word, CultureInfo.InvariantCulture);
+    }
+
+    /// <summary>
+    /// Every active object, parents before their children.
+    /// </summary>
+    public static IEnumerable<GameObject> ActiveObjects()
+    {
+        return Engine.Roots.Where(g => g.activeSelf).SelectMany(Tree);
+    }
+
+    static IEnumerable<GameObject> Tree(GameObject root)
+    {
+        return new[] { root }.Concat(Enumerable.Range(0, root.transform.childCount)
+            .Select(i => root.transform.GetChild(i).gameObject).Where(g => g.activeSelf).SelectMany(Tree));
+    }
+
+    /// <summary>
+    /// The active object of that name (a clone answers to its prefab's name), else of that tag.
+    /// </summary>
+    public static GameObject Find(string nameOrTag)
+    {
+        List<GameObject> active = ActiveObjects().ToList();
+        return active.FirstOrDefault(g => g.name == nameOrTag || g.name == nameOrTag + "(Clone)")
+            ?? active.FirstOrDefault(g => g.CompareTag(nameOrTag));
+    }
+
+    /// <summary>
+    /// A touch on a button: calls the method, with its argument, on the object's script that has it.
+    /// </summary>
+    static void Click(string objectName, string methodName, string argument)
+    {
+        GameObject target = Find(objectName);
+        Button button = target?.GetComponent<Button>();
+        if (target == null || button != null && (!button.enabled || !button.interactable))
+        {
+            Console.WriteLine("No button to touch: " + objectName);
+            return;
+        }
+        foreach (Component script in target.GetComponents(typeof(MonoBehaviour)))
+        {
+            MethodInfo method = script.GetType().GetMethods().FirstOrDefault(m => m.Name == methodName && m.GetParameters().Length == (argument == null ? 0 : 1));
+            if (method != null)
+            {
+                object[] arguments = argument == null ? new object[0] : new[] { Convert.ChangeType(argument, method.GetParameters()[0].ParameterType, CultureInfo.InvariantCulture) };
+                try
+                {
+                    method.Invoke(script, arguments);
+                }
+                catch (TargetInvocationException e)
+                {
+                    Debug.LogException(e.InnerException);
+                }
+                return;
+            }
+        }
+        Console.WriteLine("Nothing on " + objectName + " answers " + methodName);
+    }
+
+    /// <summary>
+    /// The active objects as a tree: name, tag, position, and what a player would read on each.
+    /// </summary>
+    public static string Show()
+    {
+        StringBuilder text = new StringBuilder();
+        foreach (GameObject root in Engine.Roots.Where(g => g.activeSelf))
+        {
+            Show(root, 0, text);
+        }
+        return text.ToString();
+    }
+
+    static void Show(GameObject gameObject, int depth, StringBuilder text)
+    {
+        text.Append(new string(' ', depth * 2)).Append(gameObject.name);
+        if (!gameObject.CompareTag("Untagged"))
+        {
+            text.Append(" [").Append(gameObject.tag).Append(']');
+        }
+        if (!(gameObject.transform is RectTransform))
+        {
+            text.Append(' ').Append(gameObject.transform.position);
+        }
+        if (!gameObject.transform.localScale.Equals(Vector3.one))
+        {
+            text.Append(" scale=").Append(gameObject.transform.localScale);
+        }
+        Text label = gameObject.GetComponent<Text>();
+        if (label != null)
+        {
+            text.Append(" \"").Append(label.text).Append('"');
+        }
+        Image image = gameObject.GetComponent<Image>();
+        if (image != null && image.enabled && image.sprite != null)
+        {
+            text.Append(" sprite=").Append(image.sprite.name);
+        }
+        Button button = gameObject.GetComponent<Button>();
+        if (button != null)
+        {
+            text.Append(button.interactable ? " button" : " button (locked)");
+        }
+        CanvasGroup group = gameObject.GetComponent<CanvasGroup>();
+        if (group != null)
+        {
+            text.Append(" alpha=").Append(group.alpha.ToString(CultureInfo.InvariantCulture));
+        }
+        text.AppendLine();
+        for (int i = 0; i < gameObject.transform.childCount; i++)
+        {
+            GameObject child = gameObject.transform.GetChild(i).gameObject;
+            if (child.activeSelf)
+            {
+                Show(child, depth + 1, text);
+            }
+        }
+    }
+}
