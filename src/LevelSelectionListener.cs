@@ -2,8 +2,8 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Sets up the level grid from the saved unlock count; level_buttons must hold every index the
-/// loops and the current-level marker touch.
+/// Sets up the grid of 18 level buttons from the saved unlock count; the highest unlocked level,
+/// at most 18, is marked as the current one.
 /// </summary>
 public class LevelSelectionListener : MonoBehaviour
 {
@@ -21,9 +21,9 @@ public class LevelSelectionListener : MonoBehaviour
 
     private void SetUnlockedLevels()
     {
-        for(int i =18; i < UserPrefs.UnlockedLevels;i++) // unlocking normal levels with 0 stars
+        for(int i =0; i < System.Math.Min(UserPrefs.UnlockedLevels, 18);i++) // unlocking normal levels with 0 stars
         {
-            level_buttons[i].interactable = false;
+            level_buttons[i].interactable = true;
             level_buttons[i].GetComponent<Image>().sprite = UnLockedLevelSprite;
             level_buttons[i].transform.FindChild("Lock").gameObject.SetActive(false);
         }
@@ -32,7 +32,7 @@ public class LevelSelectionListener : MonoBehaviour
             level_buttons[i].interactable = false;
             level_buttons[i].transform.FindChild("Lock").gameObject.SetActive(true);
         }
-        level_buttons[(UserPrefs.UnlockedLevels+18)].GetComponent<Image>().sprite = CurrentLevelSprite;
+        level_buttons[System.Math.Min(UserPrefs.UnlockedLevels, 18) - 1].GetComponent<Image>().sprite = CurrentLevelSprite;
     }
 
     /// <summary>
