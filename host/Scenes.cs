@@ -22,7 +22,7 @@ public static class Scenes
     {
         GameObject[] levels = Enumerable.Range(1, 18).Select(n => Engine.BuildPrefab(() => Level(n))).ToList()
             .Append(Engine.BuildPrefab(() => Map("Explore"))).ToArray();
-        Engine.RegisterScene("Main", () => Main(levels));
+        Engine.RegisterScene("Main", () => Managers(levels));
         Engine.RegisterScene("MainMenu", () => { });
         Engine.RegisterScene("Gameplay", Gameplay);
     }
@@ -31,7 +31,7 @@ public static class Scenes
     /// The managers. Children come first, so the sound manager has applied the saved mute flags
     /// before the game manager starts the menu music.
     /// </summary>
-    static void Main(GameObject[] levels)
+    static void Managers(GameObject[] levels)
     {
         GameObject managers = Node("Managers");
         MenuManager menuManager = Node("MenuManager", managers).AddComponent<MenuManager>();
