@@ -13,8 +13,6 @@ namespace Tapdaq
 {
     public class TDVideoReward
     {
-        public string name = "Reward";
-        public int amount = 1;
     }
 }
 

@@ -58,11 +58,6 @@ namespace UnityEngine
             return base.GetHashCode();
         }
 
-        public override string ToString()
-        {
-            return name;
-        }
-
         public static Object Instantiate(Object original)
         {
             return Engine.Instantiate(original);

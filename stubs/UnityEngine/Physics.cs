@@ -35,7 +35,7 @@ namespace UnityEngine
 
         public void AddForce(Vector3 force, ForceMode mode)
         {
-            velocity = velocity + force / mass * (mode == ForceMode.Impulse ? 1f : Engine.FrameTime);
+            velocity = velocity + force / mass;
         }
     }
 

@@ -12,11 +12,6 @@ namespace UnityEngine
     {
         public static float timeScale = 1f;
         public static float deltaTime;
-
-        public static float time
-        {
-            get { return (float)Engine.time; }
-        }
     }
 
     public static class Debug
@@ -55,7 +50,7 @@ namespace UnityEngine
         }
     }
 
-    public enum KeyCode { None, Escape, Return, Space }
+    public enum KeyCode { Escape }
 
     public static class Input
     {
