@@ -65,8 +65,8 @@ public class AdsManager : SingletonForScripts<AdsManager>
 
 
     /// <summary>
-    /// Loads are staggered after Tapdaq is ready: overall banner at 2 s, rewarded and level-end videos at 7 s,
-    /// category banner at 10 s.
+    /// Loads are staggered after Tapdaq is ready: overall banner at 2 s, rewarded and level-end
+    /// videos at 7 s, category banner at 10 s.
     /// </summary>
     IEnumerator LoadCP()
     {
