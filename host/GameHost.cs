@@ -141,16 +141,20 @@ public static class GameHost
     public static string Show()
     {
         StringBuilder text = new StringBuilder();
-        foreach (GameObject root in Engine.Roots.Where(g => g.activeSelf))
+        foreach (GameObject gameObject in ActiveObjects())
         {
-            Show(root, 0, text);
+            Show(gameObject, text);
         }
         return text.ToString();
     }
 
-    static void Show(GameObject gameObject, int depth, StringBuilder text)
+    static void Show(GameObject gameObject, StringBuilder text)
     {
-        text.Append(new string(' ', depth * 2)).Append(gameObject.name);
+        for (Transform parent = gameObject.transform.parent; parent != null; parent = parent.parent)
+        {
+            text.Append("  ");
+        }
+        text.Append(gameObject.name);
         if (!gameObject.CompareTag("Untagged"))
         {
             text.Append(" [").Append(gameObject.tag).Append(']');
@@ -184,13 +188,5 @@ public static class GameHost
             text.Append(" alpha=").Append(group.alpha.ToString(CultureInfo.InvariantCulture));
         }
         text.AppendLine();
-        for (int i = 0; i < gameObject.transform.childCount; i++)
-        {
-            GameObject child = gameObject.transform.GetChild(i).gameObject;
-            if (child.activeSelf)
-            {
-                Show(child, depth + 1, text);
-            }
-        }
     }
 }

@@ -127,12 +127,15 @@ namespace UnityEngine
             Application.quitRequested = false;
         }
 
-        internal static IEnumerable<GameObject> Hierarchy(GameObject root)
+        /// <summary>
+        /// The object and its descendants, parents first; with activeOnly, only the active branches.
+        /// </summary>
+        internal static IEnumerable<GameObject> Hierarchy(GameObject root, bool activeOnly = false)
         {
             yield return root;
-            foreach (Transform child in root.transform.children.ToList())
+            foreach (Transform child in root.transform.children.ToList().Where(c => !activeOnly || c.gameObject.activeSelf))
             {
-                foreach (GameObject gameObject in Hierarchy(child.gameObject))
+                foreach (GameObject gameObject in Hierarchy(child.gameObject, activeOnly))
                 {
                     yield return gameObject;
                 }
@@ -243,7 +246,7 @@ namespace UnityEngine
         /// </summary>
         internal static void SleepHierarchy(GameObject root)
         {
-            foreach (GameObject gameObject in WasActive(root))
+            foreach (GameObject gameObject in Hierarchy(root, true))
             {
                 foreach (MonoBehaviour script in gameObject.components.OfType<MonoBehaviour>().ToList())
                 {
@@ -252,18 +255,6 @@ namespace UnityEngine
                         Send(script, "OnDisable");
                     }
                     StopCoroutines(script);
-                }
-            }
-        }
-
-        static IEnumerable<GameObject> WasActive(GameObject root)
-        {
-            yield return root;
-            foreach (Transform child in root.transform.children.ToList().Where(c => c.gameObject.activeSelf))
-            {
-                foreach (GameObject gameObject in WasActive(child.gameObject))
-                {
-                    yield return gameObject;
                 }
             }
         }
