@@ -12,6 +12,7 @@ using Xunit;
 public abstract class GameTest : IDisposable
 {
     readonly StringWriter output = new StringWriter();
+    string earlier = "";
     readonly TextWriter console = Console.Out;
     readonly string prefs = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".prefs");
 
@@ -61,6 +62,7 @@ public abstract class GameTest : IDisposable
     protected string Printed()
     {
         string text = output.ToString();
+        earlier += text;
         output.GetStringBuilder().Clear();
         return text;
     }
@@ -88,10 +90,14 @@ public abstract class GameTest : IDisposable
         Run("click MainMenu OnPlayBtnClick", "click LevelSelection OnLevelBtnClick " + level, "wait 0.1", "click Loading OnPlaybtnClick", "wait 0.2");
     }
 
+    /// <summary>
+    /// Fails the test when a script threw at any point of it.
+    /// </summary>
     public void Dispose()
     {
         Console.SetOut(console);
         Engine.Reset();
         File.Delete(prefs);
+        Assert.DoesNotContain("Exception", earlier + Printed());
     }
 }

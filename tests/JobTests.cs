@@ -60,7 +60,6 @@ public class JobTests : GameTest
                 Assert.Equal(sprite, button.GetComponent<Image>().sprite.name);
             }
             Assert.Equal(page, Find("Levels").transform.localPosition.x);
-            Assert.DoesNotContain("Exception", Printed());
         }
 
         Run("click LevelSelection BackButton");
