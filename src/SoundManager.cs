@@ -272,10 +272,13 @@ public class SoundManager : Singleton<SoundManager>,IObserver {
 		switch (state)
 		{
 			case GameState.State.MAINMENU:
+				PlaySound(SoundState.MAINMENU);
 				break;
 			case GameState.State.LEVELSELECTION:
+				PlaySound(SoundState.MAINMENU);
 				break;
 			case GameState.State.GAMEPLAY:
+				PlaySound(SoundState.GAMEPLAY);
 				break;
 		}
 	}

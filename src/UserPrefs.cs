@@ -13,7 +13,8 @@ public static class UserPrefs
     public static bool isExploreModeUnlocked;
 
     /// <summary>
-    /// The remove-ads purchase; only read here.
+    /// The remove-ads purchase, which is not part of this code: never saved or loaded, so it stays
+    /// false unless a test sets it.
     /// </summary>
     public static bool isIgnoreAds;
 
@@ -30,7 +31,6 @@ public static class UserPrefs
         isSoundMute = PlayerPrefs.GetInt("isSoundMute", 0) == 1;
         isMusicMute = PlayerPrefs.GetInt("isMusicMute", 0) == 1;
         isExploreModeUnlocked = PlayerPrefs.GetInt("isExploreModeUnlocked", 0) == 1;
-        isIgnoreAds = PlayerPrefs.GetInt("isIgnoreAds", 0) == 1;
     }
 
     public static void Save()

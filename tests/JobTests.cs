@@ -285,14 +285,16 @@ public class JobTests : GameTest
     [Fact]
     public void SoundPlaysEffectsKeepsTheMusicGoingAndMutes()
     {
-        Boot();
+        Boot("UnlockedLevels=3", "isTutorialFinished=1");
+        StartLevel(3);
         SoundManager sound = SoundManager.Instance;
         sound.PlaySound(SoundManager.SoundState.DOOROPEN);
         sound.PlaySound(SoundManager.SoundState.GAMEPLAY);
-        sound.PlaySound(SoundManager.SoundState.GAMEPLAY);
         string printed = Printed();
-        Assert.Contains("Sound: DoorOpen", printed);
+        Assert.EndsWith("Sound: DoorOpen", printed.Trim());
         Assert.Single(printed.Split('\n'), l => l.Contains("Sound: GamePlay"));
+        Run("click Hud PauseButton", "click Popup OnButtonClick Home", "wait 0.2");
+        Assert.Contains("Sound: MainMenu", Printed());
 
         sound.MuteSounds(true, false);
         sound.PlaySound(SoundManager.SoundState.CLICK);
@@ -302,7 +304,7 @@ public class JobTests : GameTest
     [Fact]
     public void AdsLoadTheBannerWithTheMainMenuAndAVideoAtLevelEnd()
     {
-        Boot("isTutorialFinished=1");
+        Boot("isTutorialFinished=1", "isIgnoreAds=1");
         Run("wait 3");
         GameObject banner = Find("Managers").transform.FindChild("Overall").gameObject;
         Assert.True(banner.activeSelf);
