@@ -4,6 +4,7 @@ using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using System.Text;
+using JoyStickNew;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -16,7 +17,7 @@ public static class GameHost
     /// <summary>
     /// The commands a player can type, one a line.
     /// </summary>
-    public const string Usage = "commands: click OBJECT METHOD [ARG] | key KEY | move OBJECT X Y Z | wait SECONDS | show";
+    public const string Usage = "commands: click BUTTON METHOD [ARG] | key KEY | move OBJECT X Y Z | wait SECONDS | show";
 
     /// <summary>
     /// Starts the game afresh: scenes and prefabs registered, the first scene loaded, one frame run.
@@ -53,6 +54,11 @@ public static class GameHost
                     Console.WriteLine("No active object " + words[1]);
                     break;
                 }
+                if (target.CompareTag("Player") && !PlayerCanMove(target))
+                {
+                    Console.WriteLine("The player can't move now");
+                    break;
+                }
                 target.transform.position = new Vector3(Number(words[2]), Number(words[3]), Number(words[4]));
                 break;
             case "wait" when words.Length == 2:
@@ -72,6 +78,15 @@ public static class GameHost
             Engine.Frame();
         }
         return !Application.quitRequested;
+    }
+
+    /// <summary>
+    /// The joystick's part: the player moves only while the HUD shows the joystick, its controller
+    /// has a speed and time runs.
+    /// </summary>
+    static bool PlayerCanMove(GameObject player)
+    {
+        return Find("Joystick") != null && player.GetComponent<Controller3DExample>().movementSpeed > 0f && Time.timeScale > 0f;
     }
 
     static float Number(string word)
@@ -104,39 +119,44 @@ public static class GameHost
     }
 
     /// <summary>
-    /// A touch on a button: calls the method, with its argument, on the object's script that has it.
+    /// A touch on a button, as Unity's Button calls its On Click: the active button of that name,
+    /// enabled and interactable, calls the method, with its argument, on its own scripts, else on
+    /// its parents' scripts, nearest first.
     /// </summary>
-    static void Click(string objectName, string methodName, string argument)
+    static void Click(string buttonName, string methodName, string argument)
     {
-        GameObject target = Find(objectName);
-        Button button = target?.GetComponent<Button>();
-        if (target == null || button != null && (!button.enabled || !button.interactable))
+        Button button = ActiveObjects().FirstOrDefault(g => g.name == buttonName)?.GetComponent<Button>();
+        if (button == null || !button.enabled || !button.interactable)
         {
-            Console.WriteLine("No button to touch: " + objectName);
+            Console.WriteLine("No button to touch: " + buttonName);
             return;
         }
-        foreach (Component script in target.GetComponents(typeof(MonoBehaviour)))
+        for (Transform holder = button.transform; holder != null; holder = holder.parent)
         {
-            MethodInfo method = script.GetType().GetMethods().FirstOrDefault(m => m.Name == methodName && m.GetParameters().Length == (argument == null ? 0 : 1));
-            if (method != null)
+            foreach (Component script in holder.GetComponents(typeof(MonoBehaviour)))
             {
-                object[] arguments = argument == null ? new object[0] : new[] { Convert.ChangeType(argument, method.GetParameters()[0].ParameterType, CultureInfo.InvariantCulture) };
-                try
+                MethodInfo method = script.GetType().GetMethods().FirstOrDefault(m => m.Name == methodName && m.GetParameters().Length == (argument == null ? 0 : 1));
+                if (method != null)
                 {
-                    method.Invoke(script, arguments);
+                    object[] arguments = argument == null ? new object[0] : new[] { Convert.ChangeType(argument, method.GetParameters()[0].ParameterType, CultureInfo.InvariantCulture) };
+                    try
+                    {
+                        method.Invoke(script, arguments);
+                    }
+                    catch (TargetInvocationException e)
+                    {
+                        Debug.LogException(e.InnerException);
+                    }
+                    return;
                 }
-                catch (TargetInvocationException e)
-                {
-                    Debug.LogException(e.InnerException);
-                }
-                return;
             }
         }
-        Console.WriteLine("Nothing on " + objectName + " answers " + methodName);
+        Console.WriteLine("Nothing on " + buttonName + " answers " + methodName);
     }
 
     /// <summary>
-    /// The active objects as a tree: name, tag, position, and what a player would read on each.
+    /// The active objects as a tree: name, tag, position and rotation, and what a player would see
+    /// on each.
     /// </summary>
     public static string Show()
     {
@@ -159,9 +179,25 @@ public static class GameHost
         {
             text.Append(" [").Append(gameObject.tag).Append(']');
         }
-        if (!(gameObject.transform is RectTransform))
+        if (!(gameObject.transform is RectTransform rect))
         {
             text.Append(' ').Append(gameObject.transform.position);
+        }
+        else
+        {
+            if (!rect.localPosition.Equals(Vector3.zero))
+            {
+                text.Append(" position=").Append(rect.localPosition);
+            }
+            if (!rect.anchoredPosition.Equals(new Vector2()))
+            {
+                text.Append(" anchoredPosition=").Append(rect.anchoredPosition);
+            }
+        }
+        Vector3 angles = gameObject.transform.localRotation.eulerAngles;
+        if (angles.magnitude > 0.01f)
+        {
+            text.Append(" rotation=").Append(angles);
         }
         if (!gameObject.transform.localScale.Equals(Vector3.one))
         {
@@ -186,6 +222,18 @@ public static class GameHost
         if (group != null)
         {
             text.Append(" alpha=").Append(group.alpha.ToString(CultureInfo.InvariantCulture));
+        }
+        NPCAnimationController animation = gameObject.GetComponent<NPCAnimationController>();
+        if (animation != null)
+        {
+            text.Append(" animation=").Append(animation.currAnimState);
+        }
+        foreach (Component component in gameObject.GetComponents(typeof(Component)))
+        {
+            if (component is Behaviour behaviour && !behaviour.enabled || component is Collider collider && !collider.enabled)
+            {
+                text.Append(' ').Append(component.GetType().Name).Append(" off");
+            }
         }
         text.AppendLine();
     }

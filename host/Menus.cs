@@ -51,7 +51,7 @@ public static class Menus
         listener.level_buttons = new Button[18];
         for (int i = 0; i < 18; i++)
         {
-            listener.level_buttons[i] = Button("Level " + (i + 1), container);
+            listener.level_buttons[i] = Button("Level" + (i + 1), container);
             listener.level_buttons[i].gameObject.AddComponent<Image>().sprite = listener.LockedLevelSprite;
             Image("Lock", listener.level_buttons[i].gameObject, "Lock");
         }
@@ -124,7 +124,7 @@ public static class Menus
         popup.StarsPanel = Ui("StarsPanel", root);
         for (int i = 1; i <= 5; i++)
         {
-            Image("Star" + i, popup.StarsPanel, "EmptyStar");
+            Button("Star" + i, popup.StarsPanel).gameObject.AddComponent<Image>().sprite = new Sprite("EmptyStar");
         }
         return root;
     }

@@ -41,7 +41,7 @@ public static class Scenes
         AudioSource effects = sound.AddComponent<AudioSource>();
         SoundManager soundManager = sound.AddComponent<SoundManager>();
         soundManager.effectAudioSource = effects;
-        soundManager.backgroundMusicAudioSource = Node("Music", sound).AddComponent<AudioSource>();
+        soundManager.backgroundMusicAudioSource = Node("BackgroundMusic", sound).AddComponent<AudioSource>();
         soundManager.LoopableSoundsAudioSource = Node("LoopableSounds", sound).AddComponent<AudioSource>();
         Clips(soundManager);
 
@@ -137,6 +137,10 @@ public static class Scenes
         {
             levelDescriptions = new[] { Constants.MainObjective[i], "Stay out of the neighbour's sight.", "Hide if he sees you." }
         }).ToArray();
+        for (int i = 0; i < view._levelByLevelDescriptions[0].levelDescriptions.Length; i++)
+        {
+            Button("Entry" + i, descriptionPanel);
+        }
         hud.AddComponent<HudController>();
         hud.AddComponent<TutorialManager>()._tutorialDescriptions = new[]
         {

@@ -87,7 +87,7 @@ public abstract class GameTest : IDisposable
     /// </summary>
     protected static void StartLevel(int level)
     {
-        Run("click MainMenu OnPlayBtnClick", "click LevelSelection OnLevelBtnClick " + level, "wait 0.1", "click Loading OnPlaybtnClick", "wait 0.2");
+        Run("click Play OnPlayBtnClick", "click Level" + level + " OnLevelBtnClick " + level, "wait 0.1", "click Play OnPlaybtnClick", "wait 0.2");
     }
 
     /// <summary>

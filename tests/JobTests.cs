@@ -27,16 +27,16 @@ public class JobTests : GameTest
     public void MainMenuOpensPagesTheSharePanelAndLevelSelection()
     {
         Boot();
-        Run("click MainMenu OnFacebookBtnClick", "click MainMenu OnTwitterBtnClick", "click MainMenu OnShareBtnClick", "wait 0.5");
+        Run("click Facebook OnFacebookBtnClick", "click Twitter OnTwitterBtnClick", "click Share OnShareBtnClick", "wait 0.5");
         string printed = Printed();
         Assert.Contains("Open URL: https://www.facebook.com/", printed);
         Assert.Contains("Open URL: https://twitter.com/", printed);
         Assert.Equal(Vector3.one, Find("SharePanel").transform.localScale);
 
-        Run("click MainMenu OnShareBtnClick", "wait 0.5");
+        Run("click Share OnShareBtnClick", "wait 0.5");
         Assert.Equal(Vector3.zero, Find("SharePanel").transform.localScale);
 
-        Run("click MainMenu OnPlayBtnClick");
+        Run("click Play OnPlayBtnClick");
         Assert.Equal(GameState.State.LEVELSELECTION, State);
         Assert.Equal(MenuManager.GameMode.Career, MenuManager.Instance.currentGameMode);
         Assert.NotNull(Find("LevelSelection"));
@@ -49,7 +49,7 @@ public class JobTests : GameTest
         foreach ((int unlocked, float page) in new[] { (1, 927.0002f), (7, -70f), (19, 0f) })
         {
             Boot("UnlockedLevels=" + unlocked);
-            Run("click MainMenu OnPlayBtnClick");
+            Run("click Play OnPlayBtnClick");
             LevelSelectionListener listener = Find("LevelSelection").GetComponent<LevelSelectionListener>();
             for (int level = 1; level <= 18; level++)
             {
@@ -62,7 +62,7 @@ public class JobTests : GameTest
             Assert.Equal(page, Find("Levels").transform.localPosition.x);
         }
 
-        Run("click LevelSelection BackButton");
+        Run("click Back BackButton");
         Assert.Equal(GameState.State.MAINMENU, State);
     }
 
@@ -70,7 +70,7 @@ public class JobTests : GameTest
     public void StartingLevelOneShowsItsObjectiveAndStoryboardThenSpawnsIt()
     {
         Boot();
-        Run("click MainMenu OnPlayBtnClick", "click LevelSelection OnLevelBtnClick 1");
+        Run("click Play OnPlayBtnClick", "click Level1 OnLevelBtnClick 1");
         Assert.Equal(GameState.State.LOADING, State);
         Assert.Equal(Constants.MainObjective[0], Find("Objective").GetComponent<Text>().text);
         Assert.True(Find("Loading").transform.FindChild("Play").gameObject.activeSelf);
@@ -78,10 +78,10 @@ public class JobTests : GameTest
         RectTransform story = (RectTransform)Find("Story").transform;
         Run("wait 6");
         Assert.True(story.offsetMin.x < -100f);
-        Run("click StoryBoard OnCancelBtn");
+        Run("click Cancel OnCancelBtn");
         Assert.Null(Find("StoryBoard"));
 
-        Run("click Loading OnPlaybtnClick", "wait 0.2");
+        Run("click Play OnPlaybtnClick", "wait 0.2");
         Assert.Equal(GameState.State.GAMEPLAY, State);
         Assert.NotNull(Find("Level 1"));
         Assert.Null(Find("Loading"));
@@ -91,7 +91,7 @@ public class JobTests : GameTest
     public void BackKeyClosesThePopupFirstThenQuitsFromTheMainMenu()
     {
         Boot();
-        Run("click MainMenu OnSettingsBtnClick", "key Escape");
+        Run("click Settings OnSettingsBtnClick", "key Escape");
         Assert.Null(Find("Popup"));
         Assert.False(Application.quitRequested);
 
@@ -103,11 +103,11 @@ public class JobTests : GameTest
     public void SettingsSaveTheTogglesShowTheirIconsAndBringBackTheBanner()
     {
         Boot();
-        Run("wait 3", "click MainMenu OnSettingsBtnClick");
+        Run("wait 3", "click Settings OnSettingsBtnClick");
         GameObject banner = Find("Managers").transform.FindChild("Overall").gameObject;
         Assert.False(banner.activeSelf);
 
-        Run("click Popup OnButtonClick Sound", "click Popup OnButtonClick Music", "click Popup OnButtonClick PrivacyPolicy");
+        Run("click Sound OnButtonClick Sound", "click Music OnButtonClick Music", "click PrivacyPolicy OnButtonClick PrivacyPolicy");
         Transform settings = Find("Setting").transform;
         Assert.Equal("soundOff", settings.FindChild("Sound").GetComponent<Image>().sprite.name);
         Assert.Equal("musicOff", settings.FindChild("Music").GetComponent<Image>().sprite.name);
@@ -115,7 +115,7 @@ public class JobTests : GameTest
         Assert.Contains("isMusicMute=1", Saved());
         Assert.Contains("Open URL: https://privacy.example/policy", Printed());
 
-        Run("click Popup OnButtonClick Back");
+        Run("click Back OnButtonClick Back");
         Assert.Null(Find("Popup"));
         Assert.True(banner.activeSelf);
     }
@@ -124,19 +124,19 @@ public class JobTests : GameTest
     public void ExploreModeUnlocksThroughARewardedVideoAndLoadsWithoutTheNeighbour()
     {
         Boot();
-        Run("wait 8", "click MainMenu OnExploreButtonClick");
+        Run("wait 8", "click Explore OnExploreButtonClick");
         Assert.NotNull(Find("VideoAdConfirmation"));
 
-        Run("click Popup OnButtonClick Video");
+        Run("click Video OnButtonClick Video");
         Assert.Contains("Ad: rewarded video", Printed());
         Assert.Contains("isExploreModeUnlocked=1", Saved());
         Assert.Equal(Constants.MainObjective[18], Find("Objective").GetComponent<Text>().text);
 
-        Run("click Loading OnPlaybtnClick", "wait 0.3");
+        Run("click Play OnPlaybtnClick", "wait 0.3");
         Assert.NotNull(Find("Explore"));
         Assert.Null(Find("Enemy"));
 
-        Run("click Hud PauseButton", "click Popup OnButtonClick Home", "wait 0.2", "click MainMenu OnExploreButtonClick");
+        Run("click Pause PauseButton", "click Home OnButtonClick Home", "wait 0.2", "click Explore OnExploreButtonClick");
         Assert.Equal(GameState.State.LOADING, State);
         Assert.Equal(MenuManager.GameMode.Explore, MenuManager.Instance.currentGameMode);
     }
@@ -167,7 +167,7 @@ public class JobTests : GameTest
         Boot("UnlockedLevels=5", "isTutorialFinished=1");
         Run("wait 8");
         StartLevel(5);
-        Run("move Player 10 0 0", "click Hud OnInteractBtnClick", "wait 6.5");
+        Run("move Player 10 0 0", "click Interact OnInteractBtnClick", "wait 6.5");
 
         Assert.Equal(0f, Find("Hud").GetComponent<CanvasGroup>().alpha);
         Assert.False(Find("Player").GetComponent<AudioSource>().enabled);
@@ -178,7 +178,7 @@ public class JobTests : GameTest
         Assert.Equal(Constants.LevelCompleteText[4], Find("LevelComplete").transform.FindChild("Text").GetComponent<Text>().text);
         Assert.Contains("UnlockedLevels=6", Saved());
 
-        Run("click Popup OnButtonClick Next", "wait 0.1");
+        Run("click Next OnButtonClick Next", "wait 0.1");
         Assert.Equal(6, Variables.current_level);
         Assert.Equal(Constants.MainObjective[5], Find("Objective").GetComponent<Text>().text);
     }
@@ -188,10 +188,10 @@ public class JobTests : GameTest
     {
         Boot("UnlockedLevels=3", "isTutorialFinished=1");
         StartLevel(3);
-        Run("move Player 10 0 0", "click Hud OnInteractBtnClick", "wait 9.5");
+        Run("move Player 10 0 0", "click Interact OnInteractBtnClick", "wait 9.5");
         Assert.NotNull(Find("RateUsConfirmation"));
 
-        Run("click Popup OnButtonClick RateUsYes", "click Popup OnStarsClicked 4");
+        Run("click RateUsYes OnButtonClick RateUsYes", "click Star4 OnStarsClicked 4");
         Assert.Equal(4, Find("StarsPanel").GetComponentsInChildren<Image>().Count(s => s.sprite.name == "StarImg"));
 
         Run("wait 0.5");
@@ -206,19 +206,19 @@ public class JobTests : GameTest
     {
         Boot("UnlockedLevels=3", "isTutorialFinished=1");
         StartLevel(3);
-        Run("click Hud PauseButton");
+        Run("click Pause PauseButton");
         Assert.Equal(0f, Time.timeScale);
         Assert.Equal(Constants.MainObjective[2], Find("PauseMenu").transform.FindChild("Text").GetComponent<Text>().text);
         Assert.True(SoundManager.Instance.backgroundMusicAudioSource.mute);
         Assert.Equal(0f, Find("Hud").GetComponent<CanvasGroup>().alpha);
 
-        Run("click Popup OnButtonClick Resume");
+        Run("click Resume OnButtonClick Resume");
         Assert.Equal(1f, Time.timeScale);
         Assert.False(SoundManager.Instance.backgroundMusicAudioSource.mute);
         Assert.Equal(1f, Find("Hud").GetComponent<CanvasGroup>().alpha);
         Assert.Null(Find("Popup"));
 
-        Run("click Hud PauseButton", "click Popup OnButtonClick Restart");
+        Run("click Pause PauseButton", "click Restart OnButtonClick Restart");
         Assert.Equal(GameState.State.LOADING, State);
         Assert.Equal(1f, Time.timeScale);
     }
@@ -233,24 +233,24 @@ public class JobTests : GameTest
 
         Run("move Player -10 0 0");
         Assert.True(view.DoorOpenButton.gameObject.activeSelf);
-        Run("click Hud OnButtonClickDoorOpen");
+        Run("click DoorOpen OnButtonClickDoorOpen");
         Assert.True(view.DoorCloseButton.gameObject.activeSelf);
         Assert.False(view.DoorOpenButton.gameObject.activeSelf);
 
         Run("move Player -20 0 0");
         Assert.False(view.DoorCloseButton.gameObject.activeSelf);
         Assert.True(view.ActivityBtn.gameObject.activeSelf);
-        Run("click Hud OnActivityBtnClick");
+        Run("click Activity OnActivityBtnClick");
         Assert.False(view.ActivityBtn.gameObject.activeSelf);
 
         Run("move Player -30 0 0");
         Assert.True(view.HideBtn.gameObject.activeSelf);
-        Run("click Hud OnHideBtnClick");
+        Run("click Hide OnHideBtnClick");
         Assert.False(Find("Player").GetComponent<Collider>().enabled);
-        Run("click Hud OnHideBtnClick", "move Player 10 0 0");
+        Run("click Hide OnHideBtnClick", "move Player 10 0 0");
         Assert.True(view.interactBtn.gameObject.activeSelf);
 
-        Run("click Hud OnNightVisionBtnClick", "click Hud DescriptionButton", "click Hud ShowCurrentDescription 1", "wait 0.5");
+        Run("click Goggles OnNightVisionBtnClick", "click DescriptionButton DescriptionButton", "click Entry1 ShowCurrentDescription 1", "wait 0.5");
         Assert.True(view.PlayerCamera.GetComponent<AdvancedNightVision.AdvancedNightVision>().enabled);
         Assert.Equal(Vector3.one, view.descriptionText.transform.parent.localScale);
         Assert.Equal(view._levelByLevelDescriptions[2].levelDescriptions[1], view.descriptionText.text);
@@ -258,9 +258,9 @@ public class JobTests : GameTest
         Run("wait 3");
         Assert.False(view.DescriptionFocusImage.activeSelf);
 
-        Run("click Hud CameraButton", "wait 1");
+        Run("click CameraButton CameraButton", "wait 1");
         Assert.False(view.butcherCamera.enabled);
-        Run("click Hud CameraButton", "wait 1");
+        Run("click CameraButton CameraButton", "wait 1");
         Assert.True(view.butcherCamera.enabled);
         Assert.True(view.butcherCamera.rect.width > 0.3f);
     }
@@ -275,7 +275,7 @@ public class JobTests : GameTest
         Assert.Equal(Find("Hud").GetComponent<TutorialManager>()._tutorialDescriptions[1].descriptions[0], view.descriptionText.text);
         Assert.False(view.Joystick.activeSelf);
 
-        Run("click Hud DescriptionButton");
+        Run("click DescriptionButton DescriptionButton");
         Assert.Equal(1f, Time.timeScale);
         Assert.True(view.Joystick.activeSelf);
         Assert.True(view.CameraButtonImage.gameObject.activeSelf);
@@ -293,7 +293,7 @@ public class JobTests : GameTest
         string printed = Printed();
         Assert.EndsWith("Sound: DoorOpen", printed.Trim());
         Assert.Single(printed.Split('\n'), l => l.Contains("Sound: GamePlay"));
-        Run("click Hud PauseButton", "click Popup OnButtonClick Home", "wait 0.2");
+        Run("click Pause PauseButton", "click Home OnButtonClick Home", "wait 0.2");
         Assert.Contains("Sound: MainMenu", Printed());
 
         sound.MuteSounds(true, false);
@@ -308,17 +308,17 @@ public class JobTests : GameTest
         Run("wait 3");
         GameObject banner = Find("Managers").transform.FindChild("Overall").gameObject;
         Assert.True(banner.activeSelf);
-        Run("click MainMenu OnPlayBtnClick");
+        Run("click Play OnPlayBtnClick");
         Assert.False(banner.activeSelf);
-        Run("click LevelSelection BackButton");
+        Run("click Back BackButton");
         Assert.True(banner.activeSelf);
 
         Run("wait 5");
         StartLevel(1);
-        Run("move Player 10 0 0", "click Hud OnInteractBtnClick");
+        Run("move Player 10 0 0", "click Interact OnInteractBtnClick");
         Assert.NotNull(Find("LevelComplete"));
         Assert.True(Find("Managers").transform.FindChild("CpLevelEnd").gameObject.activeSelf);
-        Run("click Popup OnButtonClick Home");
+        Run("click Home OnButtonClick Home");
         Assert.Contains("Ad: video", Printed());
     }
 
@@ -326,7 +326,7 @@ public class JobTests : GameTest
     public void AnalyticsSendsFlowBusinessAndResourceEvents()
     {
         Boot();
-        Run("click MainMenu OnPlayBtnClick");
+        Run("click Play OnPlayBtnClick");
         SingletonForScripts<GAManager>.Instance.LogBusinessEvent(2, "coins", "pack", "receipt", "signature");
         SingletonForScripts<GAManager>.Instance.LogResourceEvent(true, "coins", 5f, "shop", "hint");
         string printed = Printed();

@@ -24,7 +24,7 @@ public class RuleTests : GameTest
     /// </summary>
     static void CompleteAtSpot(float wait)
     {
-        Run("move Player 10 0 0", "click Hud OnInteractBtnClick", "wait " + wait);
+        Run("move Player 10 0 0", "click Interact OnInteractBtnClick", "wait " + wait);
     }
 
     [Fact]
@@ -45,14 +45,14 @@ public class RuleTests : GameTest
     public void BackKeyReturnsToThePreviousStateButNotWhileLoadingOrPlaying()
     {
         Boot("UnlockedLevels=3", "isTutorialFinished=1");
-        Run("click MainMenu OnPlayBtnClick", "key Escape");
+        Run("click Play OnPlayBtnClick", "key Escape");
         Assert.Equal(GameState.State.MAINMENU, State);
         Assert.NotNull(Find("MainMenu"));
 
-        Run("click MainMenu OnPlayBtnClick", "click LevelSelection OnLevelBtnClick 3", "key Escape");
+        Run("click Play OnPlayBtnClick", "click Level3 OnLevelBtnClick 3", "key Escape");
         Assert.Equal(GameState.State.LOADING, State);
 
-        Run("click Loading OnPlaybtnClick", "wait 0.2", "key Escape");
+        Run("click Play OnPlaybtnClick", "wait 0.2", "key Escape");
         Assert.Equal(GameState.State.GAMEPLAY, State);
         Assert.False(Application.quitRequested);
     }
@@ -78,17 +78,17 @@ public class RuleTests : GameTest
         CompleteAtSpot(6.5f);
         Assert.Null(Find("RateUsConfirmation"));
 
-        Run("click Popup OnButtonClick Home", "wait 0.2");
+        Run("click Home OnButtonClick Home", "wait 0.2");
         StartLevel(6);
         CompleteAtSpot(4.5f);
         Assert.NotNull(Find("RateUsConfirmation"));
-        Run("click Popup OnButtonClick RateUsLater");
+        Run("click RateUsLater OnButtonClick RateUsLater");
         Assert.Null(Find("RateUsConfirmation"));
         Assert.True(Variables.LevelComplete);
         Assert.False(UserPrefs.isRatesUS);
 
         UserPrefs.isRatesUS = true;
-        Run("click Managers CancelCategory", "click Popup OnButtonClick Restart", "wait 0.1", "click Loading OnPlaybtnClick", "wait 0.2");
+        Run("click CancelCategory CancelCategory", "click Restart OnButtonClick Restart", "wait 0.1", "click Play OnPlaybtnClick", "wait 0.2");
         CompleteAtSpot(4.5f);
         Assert.Null(Find("RateUsConfirmation"));
         Assert.True(Variables.LevelComplete);
@@ -105,7 +105,7 @@ public class RuleTests : GameTest
         Run("wait 0.1");
         Assert.Single(GameHost.ActiveObjects(), g => g.CompareTag("Popup"));
 
-        Run("click Popup OnButtonClick Restart");
+        Run("click Restart OnButtonClick Restart");
         LevelManager.Instance.LevelFail();
         Run("wait 0.1");
         Assert.False(Variables.LevelFail);
@@ -122,10 +122,10 @@ public class RuleTests : GameTest
         Assert.True(ads.Category.activeSelf);
         Assert.Equal("CrossPromotionCPCategory", ads.categoryImg.sprite.name);
 
-        Run("click Managers CancelCategory");
+        Run("click CancelCategory CancelCategory");
         Assert.False(ads.Category.activeSelf);
         Assert.NotNull(Find("LevelComplete"));
-        Run("click Popup OnButtonClick Next", "wait 0.1", "click Loading OnPlaybtnClick", "wait 0.2");
+        Run("click Next OnButtonClick Next", "wait 0.1", "click Play OnPlaybtnClick", "wait 0.2");
         LevelManager.Instance.LevelComplete();
         Assert.Equal("CrossPromotionCPOverAll", ads.categoryImg.sprite.name);
     }
@@ -134,7 +134,7 @@ public class RuleTests : GameTest
     public void ARewardedVideoNotReadyLeadsToTheNoAdPopup()
     {
         Boot();
-        Run("click MainMenu OnExploreButtonClick", "click Popup OnButtonClick Video");
+        Run("click Explore OnExploreButtonClick", "click Video OnButtonClick Video");
         Assert.NotNull(Find("NoAdAvailable"));
         Assert.Null(Find("VideoAdConfirmation"));
         Assert.False(UserPrefs.isExploreModeUnlocked);
@@ -147,13 +147,13 @@ public class RuleTests : GameTest
         Boot("UnlockedLevels=3", "isTutorialFinished=1");
         StartLevel(3);
         AudioSource music = SoundManager.Instance.backgroundMusicAudioSource;
-        Run("click Hud PauseButton");
+        Run("click Pause PauseButton");
         Assert.True(music.mute);
         Assert.False(UserPrefs.isMusicMute);
         Assert.DoesNotContain("isMusicMute=1", Saved());
 
         SoundManager.Instance.MuteMusic(true, true);
-        Run("click Popup OnButtonClick Resume");
+        Run("click Resume OnButtonClick Resume");
         Assert.True(music.mute);
         Assert.Contains("isMusicMute=1", Saved());
     }
@@ -175,7 +175,7 @@ public class RuleTests : GameTest
         tutorial.ExecuteTutorial(TutorialManager.TutorialStates.MoveCamera, 2);
         Assert.Equal(tutorial._tutorialDescriptions[0].descriptions[1], view.descriptionText.text);
 
-        Run("click Hud PauseButton", "click Popup OnButtonClick Home", "wait 0.2");
+        Run("click Pause PauseButton", "click Home OnButtonClick Home", "wait 0.2");
         StartLevel(3);
         Assert.True(UserPrefs.isTutorialFinished);
         Assert.Contains("isTutorialFinished=1", Saved());
@@ -203,7 +203,7 @@ public class RuleTests : GameTest
     public void TheStoryboardShowsOnlyOnLevelOne()
     {
         Boot("UnlockedLevels=2");
-        Run("click MainMenu OnPlayBtnClick", "click LevelSelection OnLevelBtnClick 2");
+        Run("click Play OnPlayBtnClick", "click Level2 OnLevelBtnClick 2");
         Assert.Equal(GameState.State.LOADING, State);
         Assert.Null(Find("StoryBoard"));
     }
@@ -213,7 +213,7 @@ public class RuleTests : GameTest
     {
         Boot();
         UserPrefs.isAmazonBuild = true;
-        Run("click MainMenu OnPlayBtnClick");
+        Run("click Play OnPlayBtnClick");
         SingletonForScripts<GAManager>.Instance.LogBusinessEvent(2, "coins", "pack", "receipt", "signature");
         SingletonForScripts<GAManager>.Instance.LogResourceEvent(false, "coins", 5f, "shop", "hint");
         Assert.DoesNotContain("Analytics:", Printed());
