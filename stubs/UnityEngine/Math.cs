@@ -32,7 +32,7 @@ namespace UnityEngine
 
         public override string ToString()
         {
-            return $"({x:0.##}, {y:0.##})";
+            return $"({Math.Round(x, 2) + 0:0.##}, {Math.Round(y, 2) + 0:0.##})";
         }
     }
 
