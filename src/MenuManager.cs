@@ -62,6 +62,7 @@ public class MenuManager : Singleton<MenuManager>,IObserver {
 
         if (GameManager.Instance.GetCurrentGameState().Equals(GameState.State.MAINMENU)) {
             Application.Quit();
+            return;
         }
 
         if (GameManager.Instance.GetCurrentGameState().Equals(GameState.State.LOADING)) {

@@ -282,7 +282,10 @@ public class Popup : MonoBehaviour
             if (GameManager.Instance.GetCurrentGameState().Equals(GameState.State.GAMEPLAY))
             {
                 GameObject.FindWithTag("Hud").GetComponent<HudView>().ShowJoystick();
-                GameObject.FindWithTag("Enemy").GetComponent<PreviewCamController>().EnableCamera();
+                if (MenuManager.Instance.currentGameMode.Equals(MenuManager.GameMode.Explore) == false)
+                {
+                    GameObject.FindWithTag("Enemy").GetComponent<PreviewCamController>().EnableCamera();
+                }
             }
             // A tagged MainMenu object means the popup sits over the main menu, so the ad overlay
             // hidden when Settings opened is shown again.

@@ -13,10 +13,12 @@ public class StoryBoard : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        // Destroy takes effect at the end of the frame, so the code below still runs once.
+        // Destroy takes effect at the end of the frame, so the return keeps the code below from
+        // running.
         if (Variables.current_level > 1)
         {
             Destroy(gameObject);
+            return;
         }
 
         // Both Invoke and the Update lerps run on scaled time, so a frozen game would stall the
