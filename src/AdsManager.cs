@@ -152,7 +152,7 @@ public class AdsManager : SingletonForScripts<AdsManager>
         // Even levels use the category promotion, odd levels the overall one; e.g. level 4 gets
         // CPCategory, level 5 CPOverAll. ShowCpLevelEnd and the GetitNow and Cancel handlers
         // repeat this rule, so change them together.
-        AdTypes adType = Variables.current_level%2==0? AdTypes.CPCategory : (AdTypes.CPOverAll);
+        AdTypes adType = Variables.current_level%2==0? AdTypes.CPCategory : AdTypes.CPOverAll;
         // With no video loaded, the category panel comes first and its buttons open the result
         // popup; with a video loaded, the popup opens at once.
         if ( !SingeltonBase<TapdaqManager>.Instance.IsVideoAdLoaded )
@@ -187,7 +187,7 @@ public class AdsManager : SingletonForScripts<AdsManager>
 
     public void ShowCpLevelEnd()
     {
-	    AdTypes adType = Variables.current_level % 2 == 0 ? AdTypes.CPCategory : (AdTypes.CPOverAll);
+	    AdTypes adType = Variables.current_level % 2 == 0 ? AdTypes.CPCategory : AdTypes.CPOverAll;
 	    tapdaqManager.ShowCrosspromotionAd(CpLevelEndImage, adType, AdSizes.Large);
 	    CpLevelEnd.SetActive(true);
     }
@@ -238,12 +238,12 @@ public class AdsManager : SingletonForScripts<AdsManager>
 
     public void GetitNowOverall()
     {
-        AdTypes adType = Variables.current_level%2==0? AdTypes.CPCategory : (AdTypes.CPOverAll);
+        AdTypes adType = Variables.current_level%2==0? AdTypes.CPCategory : AdTypes.CPOverAll;
         tapdaqManager.CrosspromotionAction("GetItNow", adType);
     }
     public void GetitNowCategory()
     {
-	    AdTypes adType = Variables.current_level % 2 == 0 ? AdTypes.CPCategory : (AdTypes.CPOverAll);
+	    AdTypes adType = Variables.current_level % 2 == 0 ? AdTypes.CPCategory : AdTypes.CPOverAll;
 		tapdaqManager.CrosspromotionAction("GetItNow", adType);
 		Category.SetActive(false);
 		if ( isLevelComplete )
@@ -258,7 +258,7 @@ public class AdsManager : SingletonForScripts<AdsManager>
     }
     public void CancelCategory()
     {
-	    AdTypes adType = Variables.current_level % 2 == 0 ? AdTypes.CPCategory : (AdTypes.CPOverAll);
+	    AdTypes adType = Variables.current_level % 2 == 0 ? AdTypes.CPCategory : AdTypes.CPOverAll;
 	    tapdaqManager.CrosspromotionAction("Cancel", adType);
 		Category.SetActive(false);
 		if (isLevelComplete)

@@ -12,7 +12,7 @@ public class GameManager : Singleton<GameManager>, ISubject
 
     public static GameManager Instance
     {
-        get { return (GameManager)mInstance; }
+        get { return mInstance; }
         set { mInstance = value; }
     }
 

@@ -65,11 +65,11 @@ public class HudController : MonoBehaviour
     {
         if (view.PlayerCamera.GetComponent<AdvancedNightVision.AdvancedNightVision>().enabled is false)
         {
-            view.PlayerCamera.gameObject.GetComponent<AdvancedNightVision.AdvancedNightVision>().enabled = true;
+            view.PlayerCamera.GetComponent<AdvancedNightVision.AdvancedNightVision>().enabled = true;
         }
         else
         {
-             view.PlayerCamera.gameObject.GetComponent<AdvancedNightVision.AdvancedNightVision>().enabled = false;
+             view.PlayerCamera.GetComponent<AdvancedNightVision.AdvancedNightVision>().enabled = false;
         }
     }
 

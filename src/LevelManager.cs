@@ -10,7 +10,7 @@ public class LevelManager : Singleton<LevelManager>, IObserver {
 
     public static LevelManager Instance
     {
-        get { return (LevelManager)mInstance; }
+        get { return mInstance; }
         set { mInstance = value; }
     }
 

@@ -84,7 +84,7 @@ public class NPCActivityController : MonoBehaviour
             {
                 // The delay is the only action here. The character keeps whatever animation and
                 // agent state it already had for 6 seconds.
-                WaitAndChangePosition(6, NPCAnimationController.NPCANIMATION.WALK, target.transform);
+                WaitAndChangePosition(6, NPCAnimationController.NPCANIMATION.WALK, target);
             }
 
             if (ActivityNum.Equals(3))
@@ -341,7 +341,7 @@ public class NPCActivityController : MonoBehaviour
             if (ActivityNum.Equals(4))
             {
                 npc_controller.NPCAgent.enabled = false;
-                npc_controller.transform.rotation = target.transform.rotation;
+                npc_controller.transform.rotation = target.rotation;
                 npc_controller.PlayAnimation(NPCAnimationController.NPCANIMATION.IDLE);
                 StartCoroutine(ShowLevelComplete(4));
             }
@@ -378,7 +378,7 @@ public class NPCActivityController : MonoBehaviour
                 npc_controller.PlayAnimation(NPCAnimationController.NPCANIMATION.IDLE);
                 // The idle plays for 8 seconds before the walk starts. Activity 2 cancels the
                 // pending walk if it arrives first.
-                WaitAndChangePosition(8f, NPCAnimationController.NPCANIMATION.WALK, target.transform);
+                WaitAndChangePosition(8f, NPCAnimationController.NPCANIMATION.WALK, target);
             }
 
             if (ActivityNum.Equals(2))
@@ -428,7 +428,7 @@ public class NPCActivityController : MonoBehaviour
             if (ActivityNum.Equals(2))
             {
                 npc_controller.DetectionDistance = 3;
-                WaitAndChangePosition(1f, NPCAnimationController.NPCANIMATION.WALK, target.transform);
+                WaitAndChangePosition(1f, NPCAnimationController.NPCANIMATION.WALK, target);
                 // Level 13 reuses the level 3 dialogue sound.
                 SoundManager.Instance.PlaySound(SoundManager.SoundState.LEVEL3DIALOGUE);
             }
@@ -470,7 +470,7 @@ public class NPCActivityController : MonoBehaviour
 
             if (ActivityNum.Equals(3))
             {
-                WaitAndChangePosition(1, NPCAnimationController.NPCANIMATION.WALK, target.transform);
+                WaitAndChangePosition(1, NPCAnimationController.NPCANIMATION.WALK, target);
             }
         }
 
@@ -482,7 +482,7 @@ public class NPCActivityController : MonoBehaviour
                 // Like level 12's activity 3, this is a relative change. Each call narrows
                 // detection by another 3.5.
                 npc_controller.DetectionDistance -= 3.5f;
-                WaitAndChangePosition(1f, NPCAnimationController.NPCANIMATION.WALK, target.transform);
+                WaitAndChangePosition(1f, NPCAnimationController.NPCANIMATION.WALK, target);
             }
 
             if (ActivityNum.Equals(2))
@@ -569,7 +569,7 @@ public class NPCActivityController : MonoBehaviour
                 // target. The "Path" object must still be active and have at least one child when
                 // this runs 15 seconds later.
                 WaitAndChangePosition(15, NPCAnimationController.NPCANIMATION.RUN,
-                    GameObject.FindGameObjectWithTag("Path").transform.GetChild(0).transform);
+                    GameObject.FindGameObjectWithTag("Path").transform.GetChild(0));
             }
 
             if (ActivityNum.Equals(4))
@@ -656,7 +656,7 @@ public class NPCActivityController : MonoBehaviour
     /// </summary>
     public void ThrowObjects()
     {
-        GameObject Go = GameObject.FindGameObjectWithTag("LevelSpecificItem").gameObject;
+        GameObject Go = GameObject.FindGameObjectWithTag("LevelSpecificItem");
         Go.transform.GetChild(0).GetComponent<Rigidbody>().AddForce(Go.transform.forward * 15f, ForceMode.Impulse);
         Go.transform.GetChild(1).GetComponent<Rigidbody>().AddForce(Go.transform.forward * 15f, ForceMode.Impulse);
     }
