@@ -69,8 +69,7 @@ public class GameManager : Singleton<GameManager>, ISubject
             {
                 if (states[j].Equals(GetCurrentGameState()))
                 {
-                    IObserver temp = observers.Keys.ElementAt(i);
-                    temp.Notify(GetCurrentGameState());
+                    observers.Keys.ElementAt(i).Notify(GetCurrentGameState());
                 }
             }
         }

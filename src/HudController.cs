@@ -134,8 +134,7 @@ public class HudController : MonoBehaviour
     IEnumerator CameraAnimation(bool isForward)
     {
         bool loop = true;
-        float incrementFactor = 0.01f;
-        incrementFactor = isForward? incrementFactor * 1 : incrementFactor * -1;
+        float incrementFactor = isForward ? 0.01f : -0.01f;
         view.butcherCamera.enabled = true;
         
         while (loop)

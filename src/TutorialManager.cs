@@ -208,7 +208,6 @@ public class TutorialManager : SingletonForScripts<TutorialManager>
 
     bool ifThisStepIsAlreadyDone(int index)
     {
-        bool value = (_tutorialDescriptions[(Variables.current_level - 1)].isThisStepDone[index]) ? true : false;
-        return value;
+        return _tutorialDescriptions[(Variables.current_level - 1)].isThisStepDone[index];
     }
 }

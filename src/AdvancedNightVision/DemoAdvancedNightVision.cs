@@ -10,15 +10,13 @@ namespace AdvancedNightVision {
         /// returns null and setting enabled throws.
         /// </summary>
         private void OnEnable() {
-            Camera cam = null;
-            cam            = GetComponent<Camera>();
+            Camera cam = GetComponent<Camera>();
             advancedNightVision         = cam.gameObject.GetComponent<AdvancedNightVision>();
             advancedNightVision.enabled = true;
         }
 
         private void OnDisable() {
-            Camera cam = null;
-            cam            = GetComponent<Camera>();
+            Camera cam = GetComponent<Camera>();
             advancedNightVision         = cam.gameObject.GetComponent<AdvancedNightVision>();
             advancedNightVision.enabled = false;
         }
