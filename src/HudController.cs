@@ -26,16 +26,16 @@ public class HudController : MonoBehaviour
 
     }
 
-    public void OnButtonClickDoorOpen(DoorController _Ref)
+    public void OnButtonClickDoorOpen(DoorController door)
     {
         SoundManager.Instance.PlaySound(SoundManager.SoundState.DOOROPEN);
-        _Ref.DoorOpen();
+        door.DoorOpen();
     }
 
-    public void OnButtonClickDoorClose(DoorController _Ref)
+    public void OnButtonClickDoorClose(DoorController door)
     {
         SoundManager.Instance.PlaySound(SoundManager.SoundState.DOORCLOSE);
-        _Ref.DoorClose();
+        door.DoorClose();
     }
 
     /// <summary>
